@@ -47,10 +47,10 @@ class MainMenu : State
         // and -600..600.
         view = new View(new Vector2f(0f, 0f), new Vector2f(1600f, 1200f));
 
-        assetManager.LoadTexture("Kasten", @"assets\Kastensprite.png" );
-        assetManager.LoadTexture("Tisch", @"assets\Tischsprite.png");
-        assetManager.LoadTexture("Regal", @"assets\Regalsprite.png");
-        assetManager.LoadTexture("Katze", @"assets\KatzenSprite.png");
+        assetManager.LoadTexture("Kasten", @"assets/Kastensprite.png" );
+        assetManager.LoadTexture("Tisch", @"assets/Tischsprite.png");
+        assetManager.LoadTexture("Regal", @"assets/Regalsprite.png");
+        assetManager.LoadTexture("Katze", @"assets/KatzenSprite.png");
 
         // Buttons stack downward 150 units apart from (-200, -205).
         startButton = new Button("Start Game", initButtonPos + new Vector2f(0 , 0 * distance), buttonSize, floorColor, textColor, 40, assetManager.Fonts["ConnectionIII"], window);
