@@ -46,7 +46,7 @@ class GameState : State
 		// by key.
 		assetManager.LoadTexture("playertexture", "assets/catnipSprite.png");
 		assetManager.LoadTexture("itemtexture", "assets/Gegenstände.png");
-		assetManager.LoadTexture("Regal", "assets/Regarsprite.png");
+		assetManager.LoadTexture("Regal", "assets/Regalsprite.png");
 		assetManager.LoadTexture("Kasten", "assets/Kastensprite.png");
 		assetManager.LoadTexture("Tisch", "assets/Tischsprite.png");
 
