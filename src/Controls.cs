@@ -44,7 +44,7 @@ class Controls : State
 
 		// Each line must hold a '-' separating key and action; a line without one makes
 		// mappings[1] throw in the loop below.
-		controls = File.ReadAllLines(@"GameStates\Controls.txt");
+		controls = File.ReadAllLines(@"GameStates/Controls.txt");
 
 		//Rect um Text
 		infoText = new RectangleShape(new Vector2f(800f, 600f));
