@@ -52,6 +52,13 @@ class MainMenu : State
         assetManager.LoadTexture("Regal", @"assets/Regalsprite.png");
         assetManager.LoadTexture("Katze", @"assets/KatzenSprite.png");
 
+        // Each button stays subscribed to the window's mouse events, so the buttons are built on the
+        // first visit only: built again, one click would run the OnClick of every copy.
+        if (startButton != null)
+        {
+            return;
+        }
+
         // Buttons stack downward 150 units apart from (-200, -205).
         startButton = new Button("Start Game", initButtonPos + new Vector2f(0 , 0 * distance), buttonSize, floorColor, textColor, 40, assetManager.Fonts["ConnectionIII"], window);
         // A new state is built on every click, so each visit starts fresh; PushState runs its

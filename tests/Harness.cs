@@ -16,6 +16,7 @@ static class Harness
 {
 	static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 	public static RenderWindow Window;
+	static MainMenu menu;
 	static string windowId;
 
 	static Harness()
@@ -38,6 +39,7 @@ static class Harness
 			Window = new RenderWindow(new VideoMode(1600, 1200), "Catnip harness");
 			InputManager.Instance.Init(Window);
 			AssetManager.Instance.LoadFont("ConnectionIII", "./assets/connection-iii-font/ConnectionIii-Rj3W.otf");
+			menu = new MainMenu(Window);
 		});
 		windowId = Player.Run("timeout", "30 xdotool search --sync --name harness");
 	}
@@ -62,7 +64,7 @@ static class Harness
 		error?.Throw();
 	}
 
-	/// <summary>Starts on the menu and pushes the state on it, as the menu's buttons do.</summary>
+	/// <summary>Starts on the game's one menu and pushes the state on it, as the menu's buttons do.</summary>
 	public static T Open<T>(Func<T> state) where T : State
 	{
 		T opened = default;
@@ -70,7 +72,7 @@ static class Harness
 		Do(() =>
 		{
 			StateStack.Instance.stateStack.Clear();
-			StateStack.Instance.PushState(new MainMenu(Window));
+			StateStack.Instance.PushState(menu);
 			opened = state();
 			StateStack.Instance.PushState(opened);
 		});
@@ -102,6 +104,13 @@ static class Harness
 		Player.Run("xdotool", $"keyup {key}");
 		Thread.Sleep(100);
 		Frames(1);
+	}
+
+	public static void Click(int x, int y)
+	{
+		Player.Click(windowId, x, y);
+		Thread.Sleep(100);
+		Frames(2);
 	}
 
 	/// <summary>Reads a field the game keeps private.</summary>

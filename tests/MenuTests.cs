@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Linq;
 using Xunit;
 
 public class MenuTests
@@ -46,5 +47,15 @@ public class MenuTests
 		{
 			game.Kill();
 		}
+	}
+
+	[Fact]
+	public void BackOnTheMenuAClickStartsOneRound()
+	{
+		Harness.Open(() => new Controls(Harness.Window));
+		Harness.Hold("Escape", 2);
+		Harness.Click(800, 440);
+		Assert.IsType<GameState>(StateStack.Instance.PeekState());
+		Assert.Single(StateStack.Instance.stateStack.OfType<GameState>());
 	}
 }
