@@ -78,6 +78,26 @@ namespace SFML.Graphics
         public Vector2f Scale { get; set; } = new Vector2f(1, 1);
     }
 
+    /// <summary>
+    /// Base of the texts, sprites and shapes: each builds its native object from its properties, which
+    /// is measured or drawn and then destroyed.
+    /// </summary>
+    public abstract class Drawable : Transformable
+    {
+        internal abstract IntPtr Build();
+        internal abstract FloatRect GetGlobalBounds(IntPtr native);
+        internal abstract void Draw(IntPtr window, IntPtr native);
+        internal abstract void Destroy(IntPtr native);
+
+        public FloatRect GetGlobalBounds()
+        {
+            IntPtr native = Build();
+            FloatRect bounds = GetGlobalBounds(native);
+            Destroy(native);
+            return bounds;
+        }
+    }
+
     public class Font
     {
         internal readonly IntPtr Handle;
@@ -113,7 +133,7 @@ namespace SFML.Graphics
         }
     }
 
-    public class Text : Transformable
+    public class Text : Drawable
     {
         readonly string displayedString;
         readonly Font font;
@@ -127,15 +147,7 @@ namespace SFML.Graphics
             this.font = font;
         }
 
-        public FloatRect GetGlobalBounds()
-        {
-            IntPtr text = Build();
-            FloatRect bounds = Native.sfText_getGlobalBounds(text);
-            Native.sfText_destroy(text);
-            return bounds;
-        }
-
-        internal IntPtr Build()
+        internal override IntPtr Build()
         {
             IntPtr text = Native.sfText_create();
             Native.sfText_setUnicodeString(text, Encoding.UTF32.GetBytes(displayedString + "\0"));
@@ -147,9 +159,15 @@ namespace SFML.Graphics
             Native.sfText_setScale(text, Scale);
             return text;
         }
+
+        internal override FloatRect GetGlobalBounds(IntPtr native) => Native.sfText_getGlobalBounds(native);
+
+        internal override void Draw(IntPtr window, IntPtr native) => Native.sfRenderWindow_drawText(window, native, IntPtr.Zero);
+
+        internal override void Destroy(IntPtr native) => Native.sfText_destroy(native);
     }
 
-    public class Sprite : Transformable
+    public class Sprite : Drawable
     {
         readonly Texture texture;
 
@@ -161,15 +179,7 @@ namespace SFML.Graphics
             TextureRect = new IntRect(new Vector2i(0, 0), texture.Size);
         }
 
-        public FloatRect GetGlobalBounds()
-        {
-            IntPtr sprite = Build();
-            FloatRect bounds = Native.sfSprite_getGlobalBounds(sprite);
-            Native.sfSprite_destroy(sprite);
-            return bounds;
-        }
-
-        internal IntPtr Build()
+        internal override IntPtr Build()
         {
             IntPtr sprite = Native.sfSprite_create();
             Native.sfSprite_setTexture(sprite, texture.Handle, true);
@@ -179,9 +189,15 @@ namespace SFML.Graphics
             Native.sfSprite_setScale(sprite, Scale);
             return sprite;
         }
+
+        internal override FloatRect GetGlobalBounds(IntPtr native) => Native.sfSprite_getGlobalBounds(native);
+
+        internal override void Draw(IntPtr window, IntPtr native) => Native.sfRenderWindow_drawSprite(window, native, IntPtr.Zero);
+
+        internal override void Destroy(IntPtr native) => Native.sfSprite_destroy(native);
     }
 
-    public class RectangleShape : Transformable
+    public class RectangleShape : Drawable
     {
         public Vector2f Size { get; set; }
         public Color FillColor { get; set; } = Color.White;
@@ -191,15 +207,7 @@ namespace SFML.Graphics
             Size = size;
         }
 
-        public FloatRect GetGlobalBounds()
-        {
-            IntPtr shape = Build();
-            FloatRect bounds = Native.sfRectangleShape_getGlobalBounds(shape);
-            Native.sfRectangleShape_destroy(shape);
-            return bounds;
-        }
-
-        internal IntPtr Build()
+        internal override IntPtr Build()
         {
             IntPtr shape = Native.sfRectangleShape_create();
             Native.sfRectangleShape_setSize(shape, Size);
@@ -209,6 +217,12 @@ namespace SFML.Graphics
             Native.sfRectangleShape_setScale(shape, Scale);
             return shape;
         }
+
+        internal override FloatRect GetGlobalBounds(IntPtr native) => Native.sfRectangleShape_getGlobalBounds(native);
+
+        internal override void Draw(IntPtr window, IntPtr native) => Native.sfRenderWindow_drawRectangleShape(window, native, IntPtr.Zero);
+
+        internal override void Destroy(IntPtr native) => Native.sfRectangleShape_destroy(native);
     }
 
     public class View
@@ -255,25 +269,11 @@ namespace SFML.Graphics
             Native.sfView_destroy(nativeView);
         }
 
-        public void Draw(Text text)
+        public void Draw(Drawable drawable)
         {
-            IntPtr nativeText = text.Build();
-            Native.sfRenderWindow_drawText(handle, nativeText, IntPtr.Zero);
-            Native.sfText_destroy(nativeText);
-        }
-
-        public void Draw(Sprite sprite)
-        {
-            IntPtr nativeSprite = sprite.Build();
-            Native.sfRenderWindow_drawSprite(handle, nativeSprite, IntPtr.Zero);
-            Native.sfSprite_destroy(nativeSprite);
-        }
-
-        public void Draw(RectangleShape shape)
-        {
-            IntPtr nativeShape = shape.Build();
-            Native.sfRenderWindow_drawRectangleShape(handle, nativeShape, IntPtr.Zero);
-            Native.sfRectangleShape_destroy(nativeShape);
+            IntPtr native = drawable.Build();
+            drawable.Draw(handle, native);
+            drawable.Destroy(native);
         }
 
         public void Display() => Native.sfRenderWindow_display(handle);
