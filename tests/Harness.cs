@@ -116,7 +116,17 @@ static class Harness
 	/// <summary>Reads a field the game keeps private.</summary>
 	public static T Get<T>(object target, string field)
 	{
-		return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+		return (T)Field(target, field).GetValue(target);
+	}
+
+	public static void Set(object target, string field, object value)
+	{
+		Field(target, field).SetValue(target, value);
+	}
+
+	static FieldInfo Field(object target, string field)
+	{
+		return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
 	}
 
 	public static object Call(object target, string method, params object[] arguments)

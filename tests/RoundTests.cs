@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using SFML.Graphics;
 using Xunit;
@@ -81,7 +80,7 @@ public class RoundTests
 		{
 			GameState game = Harness.Open(() => new GameState(Harness.Window));
 			Destroyable item = Harness.Get<ObjectSpawner>(game, "pushables").items[4];
-			typeof(Destroyable).GetField("objectType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(item, type);
+			Harness.Set(item, "objectType", type);
 			Harness.Frames(60);
 			Harness.Hold("d", 20);
 			Harness.Hold("shift", 2);
