@@ -72,9 +72,9 @@ class HighScores : State
 	{
 		GetOut();
 
-		// Scrolling moves 10 units per key press and stops at the view centre at the top and at
-		// the panel's lower edge at the bottom.
-		if(yPos >= view.Center.Y)
+		// Scrolling moves 10 units per key press and stops where the view's upper edge meets the
+		// top of the screen and at the panel's lower edge at the bottom.
+		if(yPos > view.Size.Y / 2)
         {
 			if (inputManager.GetKeyPressed(Keyboard.Key.Up))
 			{
