@@ -51,7 +51,7 @@ class Obstacles : GameObject
                 {
                     case 'r':
                         // An 'r' spans three characters, so the next two are skipped.
-                        CreateFurniture('r', new Vector2f(j * viewWidth / (float)tilingX, i * viewHeight / (float)tilingY));
+                        CreateFurniture('r', new Vector2f(j * viewWidth / tilingX, i * viewHeight / tilingY));
                         j += 2;
                         break;
 
@@ -60,7 +60,7 @@ class Obstacles : GameObject
                         // a sprite. The lower rows only skip their width.
                         if (mapLines[i - 1][j] != 'k')
                         {
-                            CreateFurniture('k', new Vector2f(j * viewWidth / (float)tilingX, i *  viewHeight / (float)tilingY));
+                            CreateFurniture('k', new Vector2f(j * viewWidth / tilingX, i *  viewHeight / tilingY));
                             j += 2;
                         }
                         else
@@ -72,7 +72,7 @@ class Obstacles : GameObject
                     case 't':
                         if (mapLines[i - 1][j] != 't')
                         {
-                            CreateFurniture('t', new Vector2f(j * viewWidth / (float)tilingX, i * viewHeight / (float)tilingY));
+                            CreateFurniture('t', new Vector2f(j * viewWidth / tilingX, i * viewHeight / tilingY));
                             // A 't' spans four characters.
                             j += 3;
                         }
@@ -87,7 +87,7 @@ class Obstacles : GameObject
             // replaces the floor.
             if (mapLines[i][0] == '1')
             {
-                CreateFloor(mapLines[i].Length * viewWidth / (float)tilingX);
+                CreateFloor(mapLines[i].Length * viewWidth / tilingX);
             }
         }
     }

@@ -106,7 +106,7 @@ class PlayerCharacter : GameObject
 
             gravity = 0; //Has to be set specifically since we don't want gravity to influence other movement
 
-            velocity.Y += (float)deltaTime * gravity;
+            velocity.Y += deltaTime * gravity;
         }
 
         if (falling)
@@ -115,7 +115,7 @@ class PlayerCharacter : GameObject
             // about 247 px up.
             gravity = 245.25f * 10;
 
-            velocity.Y += (float)(deltaTime * gravity);
+            velocity.Y += deltaTime * gravity;
         }
         
         prevFalling = falling;
@@ -138,7 +138,7 @@ class PlayerCharacter : GameObject
         playerSprite.Position += velocity * deltaTime;
 
         #region Animation
-        animationTime += (float)deltaTime * animationSpeed;
+        animationTime += deltaTime * animationSpeed;
         // animationSpeed 5 gives five frames per second. The frame wraps at the current
         // animation's length, e.g. 2 for idle.
         animationFrame = (int)animationTime % frames[(int)currentAnimation];
