@@ -70,7 +70,7 @@ class Controls : State
 			functionality.CharacterSize = charSize;
 			// Origin at the right edge of the text right-aligns the action 50 units inside the
 			// panel's right border.
-			functionality.Origin = new Vector2f(functionality.GetGlobalBounds().Width, 00);
+			functionality.Origin = new Vector2f(functionality.GetGlobalBounds().Width, 0);
 			functionality.Position = new Vector2f(infoText.GetGlobalBounds().Left + infoText.Size.X - distanceFromRectangleBorderSide, infoText.GetGlobalBounds().Top + distanceFromRectangleBorderTop + lineCounter * lineHeight);
 			text.Add(functionality);
 

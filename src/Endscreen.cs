@@ -88,14 +88,14 @@ class Endscreen : State
 		penaltyText = new Text("Seconds time penalty", font);
 		penaltyText.FillColor = textColor;
 		penaltyText.CharacterSize = smallCharSize;
-		penaltyText.Origin = new Vector2f(penaltyText.GetGlobalBounds().Width / 2, 00);
+		penaltyText.Origin = new Vector2f(penaltyText.GetGlobalBounds().Width / 2, 0);
 		penaltyText.Position = new Vector2f(view.Size.X / 2, 0 + borderWidth + titleCharSize + (5 * charSize) + (3 * smallCharSize));
 
 		//press esc -> hauptmenu
 		back = new Text("Press Esc to return to the main menu.", font);
 		back.FillColor = textColor;
 		back.CharacterSize = mediumCharSize;
-		back.Origin = new Vector2f(back.GetGlobalBounds().Width / 2, 00);
+		back.Origin = new Vector2f(back.GetGlobalBounds().Width / 2, 0);
 		back.Position = new Vector2f(view.Size.X / 2, 0 + borderWidth + titleCharSize + (6 * charSize) + (3 * smallCharSize));
 
 		// The entry is "points,penalty,date" with a German short date; HighScores splits on ','

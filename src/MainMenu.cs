@@ -124,20 +124,20 @@ class MainMenu : State
     private void DrawBackground(RenderWindow window)
     {
         cabinet = new Sprite(assetManager.Textures["Kasten"]);
-        cabinet.Origin = new Vector2f(cabinet.TextureRect.Width / 2, 00);
+        cabinet.Origin = new Vector2f(cabinet.TextureRect.Width / 2, 0);
         cabinet.Position = new Vector2f(-750f, -(view.Size.Y / 6) / 2);
         // Sprites are scaled tenfold, so positions are chosen for the enlarged textures.
         cabinet.Scale = new Vector2f(10, 10);
         window.Draw(cabinet);
 
         desk = new Sprite(assetManager.Textures["Tisch"]);
-        desk.Origin = new Vector2f(desk.TextureRect.Width / 2, 00);
+        desk.Origin = new Vector2f(desk.TextureRect.Width / 2, 0);
         desk.Position = new Vector2f(800, -(view.Size.Y / 6) / 2);
         desk.Scale = new Vector2f(10, 10);
         window.Draw(desk);
 
         shelf = new Sprite(assetManager.Textures["Regal"]);
-        shelf.Origin = new Vector2f(shelf.TextureRect.Width / 2, 00);
+        shelf.Origin = new Vector2f(shelf.TextureRect.Width / 2, 0);
         shelf.Position = new Vector2f(0f, -((view.Size.Y / 6) / 2 + view.Size.Y / 6));
         shelf.Scale = new Vector2f(10, 10);
         window.Draw(shelf);
@@ -148,7 +148,7 @@ class MainMenu : State
         cat = new Sprite(assetManager.Textures["Katze"]);
         // Selects one frame from a 5-column, 6-row sheet: column 2, row 2.
         cat.TextureRect = new IntRect((cat.TextureRect.Width / 5) * 2, (cat.TextureRect.Height / 6) * 2, cat.TextureRect.Width / 5, cat.TextureRect.Height / 6);
-        cat.Origin = new Vector2f(00, 00);
+        cat.Origin = new Vector2f(0, 0);
         // TextureRect now holds one frame, so its width here is a single frame's width.
         cat.Position = new Vector2f(-5 * cat.TextureRect.Width, (-3 * view.Size.Y / 6) + view.Size.Y / 6 / 4);
         cat.Scale = new Vector2f(10, 10);
