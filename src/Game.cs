@@ -18,7 +18,7 @@ class Game
     
     public Game()
     {
-        // The window is 1600 by 1200. Obstacles and Hud repeat these numbers, so change them
+        // The window is 1600 by 1200. Obstacles and Button repeat these numbers, so change them
         // together.
         mode = new VideoMode(16 * 100, 12 * 100);
         window = new RenderWindow(mode, "Catnip");

@@ -67,9 +67,7 @@ class Hud : GameObject
 
         time.CharacterSize = textSize;
         time.FillColor = textColor;
-        // This uses 800 where Update uses half the view width. The two match only while the view
-        // is 1600 wide.
-        time.Position = position + new Vector2f(view.Center.X - 16 * 50, 0);
+        time.Position = position + new Vector2f(view.Center.X - view.Size.X / 2, 0);
 
         score.CharacterSize = textSize;
         score.FillColor = textColor;

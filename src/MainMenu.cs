@@ -114,7 +114,7 @@ class MainMenu : State
     {
         // The floor band is a sixth of the view high (200) and spans from y 400 to 600.
         floor = new RectangleShape(new Vector2f(view.Size.X, view.Size.Y / 6));
-        floor.FillColor = new Color(175, 211, 154);
+        floor.FillColor = floorColor;
         floor.Origin = new Vector2f(0, 0);
         // x -800 is the left edge of the origin-centred view.
         floor.Position = new Vector2f(-800, (view.Size.Y / 6) * 2);

@@ -160,12 +160,12 @@ class Obstacles : GameObject
     {
         // The floor is 200 high with its origin at the bottom-left, placed at the bottom of the
         // view. floorCollision therefore starts at y 1000.
-        floor = new RectangleShape(new Vector2f(length, viewHeight / 6));
-        floor.Origin = new Vector2f(0, viewHeight / 6);
+        floor = new RectangleShape(new Vector2f(length, viewHeight / tilingY));
+        floor.Origin = new Vector2f(0, viewHeight / tilingY);
         floor.FillColor = floorColor;
         floor.Position = new Vector2f(0, viewHeight);
 
-        floorCollision = new IntRect((Vector2i)floor.Position - new Vector2i(0, (int)viewHeight / 6), (Vector2i)floor.Size);
+        floorCollision = new IntRect((Vector2i)floor.Position - new Vector2i(0, (int)viewHeight / tilingY), (Vector2i)floor.Size);
 
     }
 
