@@ -26,7 +26,7 @@ class Controls : State
 	private int lineHeight = 98;
 	private int distanceFromRectangleBorderSide = 50;
 	private int distanceFromRectangleBorderTop = 30;
-	private RectangleShape infoText;
+	private RectangleShape textRect;
 	private string[] controls;
 	private string[] mappings;
 	private Text key;
@@ -47,11 +47,11 @@ class Controls : State
 		controls = File.ReadAllLines(@"GameStates/Controls.txt");
 
 		//Rect um Text
-		infoText = new RectangleShape(new Vector2f(800f, 600f));
+		textRect = new RectangleShape(new Vector2f(800f, 600f));
 		// Origin at the centre so the panel centred on the view spans 400..1200 by 300..900.
-		infoText.Origin = new Vector2f(infoText.Size.X / 2, infoText.Size.Y / 2);
-		infoText.Position = new Vector2f(view.Center.X, view.Center.Y);
-		infoText.FillColor = floorColor;
+		textRect.Origin = new Vector2f(textRect.Size.X / 2, textRect.Size.Y / 2);
+		textRect.Position = new Vector2f(view.Center.X, view.Center.Y);
+		textRect.FillColor = floorColor;
 
 		foreach (string line in controls)
 		{
@@ -63,7 +63,7 @@ class Controls : State
 			key.Origin = new Vector2f(0, 0);
 			// Rows are 98 units apart from the panel top; the panel is 600 high, so about six rows
 			// fit before text leaves it.
-			key.Position = new Vector2f(infoText.GetGlobalBounds().Left + distanceFromRectangleBorderSide, infoText.GetGlobalBounds().Top + distanceFromRectangleBorderTop + lineCounter * lineHeight);
+			key.Position = new Vector2f(textRect.GetGlobalBounds().Left + distanceFromRectangleBorderSide, textRect.GetGlobalBounds().Top + distanceFromRectangleBorderTop + lineCounter * lineHeight);
 			text.Add(key);
 
 			functionality = new Text(mappings[1], assetManager.Fonts["ConnectionIII"]);
@@ -71,7 +71,7 @@ class Controls : State
 			// Origin at the right edge of the text right-aligns the action 50 units inside the
 			// panel's right border.
 			functionality.Origin = new Vector2f(functionality.GetGlobalBounds().Width, 0);
-			functionality.Position = new Vector2f(infoText.GetGlobalBounds().Left + infoText.Size.X - distanceFromRectangleBorderSide, infoText.GetGlobalBounds().Top + distanceFromRectangleBorderTop + lineCounter * lineHeight);
+			functionality.Position = new Vector2f(textRect.GetGlobalBounds().Left + textRect.Size.X - distanceFromRectangleBorderSide, textRect.GetGlobalBounds().Top + distanceFromRectangleBorderTop + lineCounter * lineHeight);
 			text.Add(functionality);
 
 			lineCounter++;
@@ -87,7 +87,7 @@ class Controls : State
 	{
 		window.Clear(wallColor);
 		window.SetView(view);
-		window.Draw(infoText);
+		window.Draw(textRect);
 		foreach (Text k in text)
 		{
 			window.Draw(k);
