@@ -49,9 +49,9 @@ class Hud : GameObject
     Endscreen endscreen;
     Font font;
 
-    public Hud(View vIew)
+    public Hud(View gameView)
     {
-        view = vIew;        
+        view = gameView;        
     }
 
     public override void Initialise()

@@ -34,7 +34,7 @@ class MainMenu : State
     private Controls controls;
     private GameState gameState;
     private HighScores highScores;
-    private Text impresssum;
+    private Text impressum;
 
     public MainMenu(Window renderWindow)
     {
@@ -157,12 +157,12 @@ class MainMenu : State
 
     private void Impressum(RenderWindow window)
     {
-        impresssum = new Text("Im Rahmen des MultiMediaProjekts1 des Studienganges MultiMediaTechnology/FHS von Lena Beispiel erstellt.", assetManager.Fonts["ConnectionIII"]);
-        impresssum.FillColor = Color.White;
-        impresssum.CharacterSize = 28;
+        impressum = new Text("Im Rahmen des MultiMediaProjekts1 des Studienganges MultiMediaTechnology/FHS von Lena Beispiel erstellt.", assetManager.Fonts["ConnectionIII"]);
+        impressum.FillColor = Color.White;
+        impressum.CharacterSize = 28;
         // Origin at the bottom-right corner anchors the text near the lower right of the view.
-        impresssum.Origin = new Vector2f(impresssum.GetGlobalBounds().Width, impresssum.CharacterSize);
-        impresssum.Position = new Vector2f(view.Size.X / 2 - 5, view.Size.Y / 2 - 20);
-        window.Draw(impresssum);
+        impressum.Origin = new Vector2f(impressum.GetGlobalBounds().Width, impressum.CharacterSize);
+        impressum.Position = new Vector2f(view.Size.X / 2 - 5, view.Size.Y / 2 - 20);
+        window.Draw(impressum);
     }
 }
